@@ -145,7 +145,7 @@ public class CardControl : MonoBehaviour
         {
             var degree = rotateDegreePerSecond * Time.deltaTime;
 
-            if (isFaceUp)
+            if (!isFaceUp)
             {
                 degree = -degree;
             }

@@ -53,7 +53,7 @@ public class GameCenter : MonoBehaviour {
 	public void OverGame()
 	{
 		uiController.DisplayOverPanel();
-		SoundManager.instance.GameOverSound();
+		SoundCenter.instance.GameOverSound();
 
 		Time.timeScale = 0;
 	}

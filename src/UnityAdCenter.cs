@@ -67,12 +67,12 @@ public class UnityAdCenter : MonoBehaviour {
      }
      IEnumerator WaitForAd() {
          // This checks once per frame instead of every quarter second.
-         while (!Monetization.IsReady (placementId)) {
+         while (!Monetization.IsReady (placementRewardVideoId)) {
              yield return null;
          }
 
          ShowAdPlacementContent ad = null;
-         ad = Monetization.GetPlacementContent (placementId) as ShowAdPlacementContent;
+         ad = Monetization.GetPlacementContent (placementRewardVideoId) as ShowAdPlacementContent;
  
          if (ad != null)
          {
