@@ -21,7 +21,7 @@ public static class Player
             return;
         }
         try { button.onClick(); }
-        catch (Exception e) { Console.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message); }
+        catch (Exception e) { Engine.Report(e); }
         Engine.Frame();
     }
 

@@ -187,6 +187,6 @@ namespace UnityEngine
         }
 
         // As in the engine, a script's exception is logged and the frame goes on.
-        static void Report(Exception e) => Console.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message);
+        public static void Report(Exception e) => Console.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message);
     }
 }
