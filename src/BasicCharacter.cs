@@ -20,7 +20,7 @@ public class BasicCharacter : MonoBehaviour {
     public bool isDying;
     public int currentHP;
 
-    void Start () {
+    protected void Start () {
         animator = GetComponent<Animator>();
         rb = GetComponent<Rigidbody2D>();
         currentHP = maxHP;

@@ -12,7 +12,8 @@ public class BasicMoving : BasicCharacter
     // Start is called before the first frame update
     void Start()
     {
-        // Hides the base Start, so animator and currentHP are not set there.
+        // Runs the base Start too, so animator and currentHP are set there.
+        base.Start();
         timeAttackCurrent = timeAttack;
     }
 

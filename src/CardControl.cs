@@ -267,7 +267,7 @@ public class CardControl : MonoBehaviour
 
         StartCoroutine(FlipAround());
         // Turns the card up now and schedules a turn back down after 1.5 seconds.
-        Invoke("FlipDown", 1.5f);
+        Invoke("FlipCardDown", 1.5f);
     }
     IEnumerator FlipAround()
     {

@@ -141,9 +141,9 @@ public class CardGridManager : MonoBehaviour
 
             if (touch.phase == TouchPhase.Began)
             {
-                // touch.position is in screen pixels and is not converted to world space here,
-                // unlike the mouse path.
-                Vector2 pos = touch.position;
+                // touch.position is in screen pixels, so it is converted to world space as in the
+                // mouse path.
+                Vector2 pos = Camera.main.ScreenToWorldPoint(touch.position);
                 effectLoc = pos;
                 PlayEffect();
 
@@ -152,7 +152,7 @@ public class CardGridManager : MonoBehaviour
 
             if (touch.phase == TouchPhase.Ended)
             {
-                Vector2 pos = touch.position;
+                Vector2 pos = Camera.main.ScreenToWorldPoint(touch.position);
                 TouchAtPoint(pos);
             }
         }
@@ -288,7 +288,7 @@ public class CardGridManager : MonoBehaviour
 
         cardGrid = new float[columnsGrid, rowsGrid];
         // Each type is added twice so every card has a partner, e.g. 6 x 5 gives 15 pairs; with an
-        // odd cell count one cell would be left without a type.
+        // odd cell count the last cell is left empty.
         int totalCardType = columnsGrid * rowsGrid / 2;
         var cardTypeNumb = new List<int>();
         for (var x = 0; x < totalCardType; x++)
@@ -304,6 +304,10 @@ public class CardGridManager : MonoBehaviour
             for (var y = 0; y < rowsGrid; y++)
             {
                 cardGrid[x, y] = UnityEngine.Random.Range(0.0f, 1.0f);
+                if (count >= cardTypeNumb.Count)
+                {
+                    break;
+                }
                 var cardType = cardTypeNumb[count++];
                 SwawpCard(x, y, cardType);
             }

@@ -102,7 +102,7 @@ namespace UnityEngine
             foreach (var i in invokes.Where(i => i.time <= time).ToList())
             {
                 invokes.Remove(i);
-                if (i.owner && Call(i.owner, i.method) is IEnumerator routine) Step(i.owner, routine);
+                if (i.owner) Call(i.owner, i.method);
             }
             foreach (var r in routines.ToList())
                 if (!r.owner || r.wakeFrame <= frame && r.wakeTime <= time && routines.Contains(r))

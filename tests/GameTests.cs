@@ -32,6 +32,7 @@ public class GameTests
     static GameObject Shown(string name) => Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     static void Frames(int n) { for (; n > 0; n--) Engine.Frame(); }
     static void Click(GameObject go) => Player.Click(go.transform.position.x, go.transform.position.y);
+    static void Touch(GameObject go) => Player.Touch(go.transform.position.x, go.transform.position.y);
 
     static CardGridManager Grid => Find<CardGridManager>();
     static CardControl Card(GameObject card) => card.GetComponent<CardControl>();
@@ -132,8 +133,8 @@ public class GameTests
         Player.Wait(1.1f);
         var marker = Grid.currentCardChooseEffect.transform.position;
         var plain = Pair();
-        Click(plain[0]);
-        Click(plain[1]);
+        Touch(plain[0]);
+        Touch(plain[1]);
         Assert.Equal(2, ScoreCenter.instance.currentScore);
         Click(plain[0]);
         Assert.Null(Grid.firstCard);
@@ -232,11 +233,15 @@ public class GameTests
         Player.Wait(0.6f);
         Assert.False(card.isFaceUp);
         Assert.InRange(card.transform.eulerAngles.y, 170, 180);
+        var other = Card(Grid.cardList[1]);
         card.FlipCardAround();
+        other.FlipCardAround();
         Player.Wait(0.6f);
         Assert.True(card.isFaceUp);
+        other.LockCard();
         Player.Wait(1.5f);
         Assert.False(card.isFaceUp);
+        Assert.True(other.isFaceUp);
         card.LockCard();
         card.FlipCardUp();
         Assert.False(card.isFaceUp);
@@ -392,6 +397,7 @@ public class GameTests
         Assert.Equal(x, player.transform.position.x);
         Player.Wait(0.4f);
         Assert.True(player.transform.position.x > x);
+        Assert.Equal(5, player.TakeDamage(5));
     }
 
     [Fact]
