@@ -95,7 +95,7 @@ public class CardGridChallenge : CardGridManager
         }
     }
 
-    public override void SwawpNewCard(int x, int y, int cardType)
+    public override void SpawnNewCard(int x, int y, int cardType)
     {
         var _card = Instantiate(card);
         // Column spacing spreads the screen width minus a 0.5 margin over columnsGrid - 1 gaps.

@@ -89,7 +89,7 @@ public class CardGridManager : MonoBehaviour
 
     }
 
-    public virtual void SwawpCard(int x, int y, int cardType)
+    public virtual void SpawnCard(int x, int y, int cardType)
     {
         var _card = Instantiate(card);
         // The same spacing formula as GridPosition, so both place cards in matching slots.
@@ -117,7 +117,7 @@ public class CardGridManager : MonoBehaviour
         return new Vector3(-(horizontalGrid - 0.25f) + x * deskGap, -verticalGrid + 0.5f + cardWidth / 2f + y * deskGapV);
     }
 
-    public virtual void SwawpNewCard(int x, int y, int cardType)
+    public virtual void SpawnNewCard(int x, int y, int cardType)
     {
 
     }
@@ -216,10 +216,10 @@ public class CardGridManager : MonoBehaviour
 
                     // Random.Range with ints excludes the upper bound, so types are 1 to 6.
                     int cardType = UnityEngine.Random.Range(1, 7);
-                    SwawpNewCard(firstCard.GetComponent<CardControl>().gridColumn, firstCard.GetComponent<CardControl>().gridRow, cardType);
+                    SpawnNewCard(firstCard.GetComponent<CardControl>().gridColumn, firstCard.GetComponent<CardControl>().gridRow, cardType);
 
                     int cardType2 = UnityEngine.Random.Range(1, 7);
-                    SwawpNewCard(secondCard.GetComponent<CardControl>().gridColumn, secondCard.GetComponent<CardControl>().gridRow, cardType2);
+                    SpawnNewCard(secondCard.GetComponent<CardControl>().gridColumn, secondCard.GetComponent<CardControl>().gridRow, cardType2);
 
                     firstCard = null;
                     secondCard = null;
@@ -309,7 +309,7 @@ public class CardGridManager : MonoBehaviour
                     break;
                 }
                 var cardType = cardTypeNumb[count++];
-                SwawpCard(x, y, cardType);
+                SpawnCard(x, y, cardType);
             }
         }
     }
