@@ -17,8 +17,6 @@ public class Ani2DControl : BasicCharacter {
         // The animator receives ten times the absolute speed, e.g. 0.3 becomes 3.
         animator.SetFloat("SpeedMove", Mathf.Abs(currentDirectionSpeed * 10));
 
-        Vector2 mePos2d = new Vector2(transform.position.x, transform.position.y);
-        var vector = moveVector - mePos2d;
             // Flips only on a change of side; zero speed keeps the current facing.
             if (directionSpeed > 0 & !rightFacing) {
                 Flip();

@@ -101,10 +101,9 @@ public class CardGridChallenge : CardGridManager
         // Column spacing spreads the screen width minus a 0.5 margin over columnsGrid - 1 gaps.
         var deskGap = (horizontalGrid * 2 - 0.5f) / (columnsGrid - 1);
         var deskGapV = (verticalGrid * 2 - 0.5f) / (rowsGrid + 1);
-        var shrink = 1f;
         var cardSize = _card.GetComponent<CardControl>().cardFront.GetComponent<Renderer>().bounds.size.x;
         cardWidth = cardSize * 0.7f;
-        shrink = (deskGap - 0.35f) / (cardWidth * 2.4f);
+        var shrink = (deskGap - 0.35f) / (cardWidth * 2.4f);
         _card.transform.localScale = new Vector3(shrink, shrink, shrink);
         _card.transform.position = lkStartLocation.position;
         // The replacement starts at lkStartLocation and slides into its slot after a 1 s delay

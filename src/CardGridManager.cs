@@ -60,8 +60,7 @@ public class CardGridManager : MonoBehaviour
         // screen gives 5 vertically and 5 * 9 / 16, truncated to 2, horizontally.
         verticalGrid = (int)Camera.main.orthographicSize;
         // Integer arithmetic here drops the fraction before assignment.
-        var horizontal = verticalGrid * Screen.width / Screen.height;
-        horizontalGrid = horizontal;
+        horizontalGrid = verticalGrid * Screen.width / Screen.height;
         reLoadCard();
         currentCardChooseEffect = Instantiate(cardChooseEffect, new Vector3(100, 100, 10), transform.rotation);
         // Delayed by a second so the highlight lands after the cards are laid out.
@@ -95,11 +94,10 @@ public class CardGridManager : MonoBehaviour
         // The same spacing formula as GridPosition, so both place cards in matching slots.
         var deskGap = (horizontalGrid * 2 - 0.5f) / (columnsGrid-1);
         var deskGapV = (verticalGrid * 2 - 0.5f) / (rowsGrid+1);
-        var shrink = 1f;
         var cardSize = _card.GetComponent<CardControl>().cardFront.GetComponent<Renderer>().bounds.size.x;
         cardWidth = cardSize * 0.7f;
         // Scales the card so its width fits a column gap less 0.35 of padding.
-        shrink = (deskGap-0.35f) / (cardWidth*2.4f);
+        var shrink = (deskGap-0.35f) / (cardWidth*2.4f);
         _card.transform.localScale = new Vector3(shrink, shrink, shrink);
         _card.transform.position = new Vector3(-(horizontalGrid - 0.25f) + x * deskGap, -verticalGrid + 0.5f + cardWidth / 2f + y * deskGapV);
         _card.GetComponent<CardControl>().gridColumn = x;
@@ -342,7 +340,7 @@ public class CardGridManager : MonoBehaviour
     /// </summary>
     IEnumerator EffectLoop()
     {
-        GameObject effectPlayer = (GameObject)Instantiate(touchEffect, effectLoc, transform.rotation);
+        GameObject effectPlayer = Instantiate(touchEffect, effectLoc, transform.rotation);
         if (effectPlayer.GetComponent<AudioSource>())
         {
             effectPlayer.GetComponent<AudioSource>().enabled = false;

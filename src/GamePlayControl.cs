@@ -74,7 +74,7 @@ public class GamePlayControl : MonoBehaviour
                 Vector2 referenceResolution = GameCanvas.GetComponent<CanvasScaler>().referenceResolution;
                 float defaultSpriteDPI = GameCanvas.GetComponent<CanvasScaler>().defaultSpriteDPI;
 
-                Vector2 lkPosition = (Vector2)touchPosition;
+                Vector2 lkPosition = touchPosition;
 
             break;
             case TouchPhase.Moved:

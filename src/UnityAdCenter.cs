@@ -52,9 +52,8 @@ public class UnityAdCenter : MonoBehaviour {
              yield return new WaitForSeconds(0.25f);
          }
 
-         ShowAdPlacementContent ad = null;
          // The cast gives null for other content types, and then nothing is shown.
-         ad = Monetization.GetPlacementContent (placementId) as ShowAdPlacementContent;
+         var ad = Monetization.GetPlacementContent (placementId) as ShowAdPlacementContent;
 
          if (ad != null) {
  	        ad.Show();
@@ -71,8 +70,7 @@ public class UnityAdCenter : MonoBehaviour {
              yield return null;
          }
 
-         ShowAdPlacementContent ad = null;
-         ad = Monetization.GetPlacementContent (placementRewardVideoId) as ShowAdPlacementContent;
+         var ad = Monetization.GetPlacementContent (placementRewardVideoId) as ShowAdPlacementContent;
  
          if (ad != null)
          {
