@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/JOBS.md, then the rules the jobs rest on. Each test opens the
+// One test for each thing a player does, then the rules those rest on. Each test opens the
 // example's scene in a fresh world and plays it through the example's input.
 public class GameTests
 {
